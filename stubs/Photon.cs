@@ -65,7 +65,7 @@ namespace Photon.Pun
 
     public class PhotonView : Component
     {
-        // Runs the [PunRPC] method of this object's behaviours on this client; others reach no one here.
+        // Runs the method of that name on this object's behaviours, on this client; others reach no one here.
         public void RPC(string methodName, RpcTarget target, params object[] parameters)
         {
             if (target == RpcTarget.AllBuffered)
