@@ -115,8 +115,7 @@ public class Launcher : MonoBehaviourPunCallbacks
             // Only the first player into a new room becomes master, so the seed is made and sent
             // once per room.
             if(PhotonNetwork.IsMasterClient) {
-                int seed = gameGenerator.GenerateSeed();
-                gameGenerator.SendRandomSeed(seed);
+                gameGenerator.SendRandomSeed(gameGenerator.GenerateSeed());
             }
             PhotonNetwork.Instantiate("player", new Vector3(0, 200, 0), Quaternion.identity, 0);
             // Lowers Photon's default send rate to cut message traffic during play.
